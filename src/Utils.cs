@@ -9,7 +9,7 @@ public class Utils
 	}
 	public static void RotateTo (float dx, float dy, float smoothness, Transform transform)
 	{
-		if (dx + dy == 0)
+		if (dx == 0 && dy == 0)
 			return;
 		float finalAngle = -Mathf.Atan (dx / (dy + Mathf.Epsilon)) / 3.1415927f * 180 + (dy >= 0 ? 0 : 180);
 		finalAngle = (finalAngle + 360) % 360;
