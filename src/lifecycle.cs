@@ -29,7 +29,8 @@ public class lifecycle : MonoBehaviour {
 	}
 	public virtual IEnumerator HitBy (GameObject other) {
 		if (((puffObject) != null))
-			StartCoroutine (PlayPuff ());
+			// Runs on the level manager, which outlives this creature, so the puff is removed.
+			Utils.GetLevelManager ().StartCoroutine (PlayPuff ());
 		if (bouncePowerup) {
 			// Waiting one frame keeps the shield up for the rest of this frame, so a repeat hit in
 			// the same frame is also absorbed.

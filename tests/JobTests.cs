@@ -134,7 +134,8 @@ public class JobTests {
 		FrameUntil(() => Utils.CountTag("Enemy") == 2);
 		Host.Frame();
 		Assert.Equal(Math.Sqrt(1.5), player.transform.localScale.x, 3);
-		Assert.True(Shown("Puff(Clone)"));
+		var puff = Named("Puff(Clone)");
+		Assert.True(puff);
 		Assert.Contains("Bite play", Host.printed);
 		Assert.Equal("2", TextOf("Points"));
 		// With sound off the next bite is silent.
@@ -142,6 +143,8 @@ public class JobTests {
 		Host.printed.Clear();
 		FrameUntil(() => Utils.CountTag("Enemy") == 1);
 		Assert.DoesNotContain("Bite play", Host.printed);
+		// The first puff goes 0.3 s after its creature was eaten.
+		FrameUntil(() => !puff);
 		// A bigger enemy eats the player, here without the bounce power-up on the way.
 		Scenes.Start();
 		Click("Play");
