@@ -13,7 +13,7 @@ public class stream : MonoBehaviour {
 	};
 	public virtual void Start () {
 	}
-	public virtual void Update () {
+	public virtual void FixedUpdate () {
 		UnityScript.Lang.Array entities = new UnityScript.Lang.Array ();
 		foreach (var tag in targetTags) {
 			entities = entities.Concat (GameObject.FindGameObjectsWithTag (tag));

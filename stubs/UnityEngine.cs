@@ -338,10 +338,12 @@ namespace UnityEngine {
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
 		public float mass = 1;
+		internal Vector2 force;
 
+		// The force acts at the next physics step.
 		public void AddForce (Vector2 force) {
-			velocity.x += force.x / mass * Time.deltaTime;
-			velocity.y += force.y / mass * Time.deltaTime;
+			this.force.x += force.x;
+			this.force.y += force.y;
 		}
 	}
 

@@ -198,17 +198,23 @@ public class JobTests {
 		player.transform.position = new Vector3(enemies[0].transform.position.x - 0.95f, 0);
 		Host.Frame();
 		Assert.True(Child(player, "Open Mouth").activeSelf && !Child(player, "Closed Mouth").activeSelf);
-		// The stream at (6, -6) pushes the still enemy at (11, 0) away from it.
-		Load("level-2");
-		Host.Frame(10);
-		var big = GameObject.FindGameObjectsWithTag("Enemy").Last().GetComponent<Rigidbody2D>();
-		Assert.True(big.velocity.x > 0 && big.velocity.y > 0);
 		// Shrink takes 30% a second off the area above the minimum of 1.
 		Load("survival");
 		var life = Tagged("Player").GetComponent<lifecycle>();
 		life.SetSize(4);
 		Host.Frame(60);
 		Assert.Equal(1 + 3 * Math.Pow(1 - 0.3 / 60, 60), life.GetSize(), 2);
+		// The stream at (6, -6) pushes the still enemy at (11, 0) away from it, as hard at 120
+		// frames a second as at 60.
+		Load("level-2");
+		Host.Frame(9);
+		var big = GameObject.FindGameObjectsWithTag("Enemy").Last().GetComponent<Rigidbody2D>();
+		Assert.True(big.velocity.x > 0 && big.velocity.y > 0);
+		Host.frameTime = 1 / 120f;
+		Load("level-2");
+		Host.Frame(19);
+		var fast = GameObject.FindGameObjectsWithTag("Enemy").Last().GetComponent<Rigidbody2D>();
+		Assert.Equal(big.velocity.y, fast.velocity.y, 3);
 	}
 
 	[Fact]
