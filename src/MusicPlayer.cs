@@ -11,6 +11,7 @@ public class MusicPlayer : MonoBehaviour {
 		var objs = FindObjectsOfType(GetType()) as MusicPlayer[];
 		if (objs.Length > 1) {
 			Destroy(this.gameObject);
+			return;
 		}
 		
 		music = GetComponent(typeof(AudioSource)) as AudioSource;
