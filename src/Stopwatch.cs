@@ -12,7 +12,7 @@ public class Stopwatch : MonoBehaviour {
 
 	public virtual void Update () {
 		// Redraws elapsed time every frame; showTenths is passed through to Utils.FormatTime.
-		var elaposedTime = Utils.GetLevelManager().ElapsedTime();
-		(GetComponent(typeof(UnityEngine.UI.Text)) as UnityEngine.UI.Text).text = Utils.FormatTime(elaposedTime, showTenths);
+		var elapsedTime = Utils.GetLevelManager().ElapsedTime();
+		(GetComponent(typeof(UnityEngine.UI.Text)) as UnityEngine.UI.Text).text = Utils.FormatTime(elapsedTime, showTenths);
 	}
 }
