@@ -11,7 +11,7 @@ public class Utils
 	{
 		if (dx == 0 && dy == 0)
 			return;
-		float finalAngle = -Mathf.Atan (dx / (dy + Mathf.Epsilon)) / 3.1415927f * 180 + (dy >= 0 ? 0 : 180);
+		float finalAngle = -Mathf.Atan (dx / (dy + Mathf.Epsilon)) / Mathf.PI * 180 + (dy >= 0 ? 0 : 180);
 		finalAngle = (finalAngle + 360) % 360;
 		// Shift the target by 360 so the blend turns the short way round.
 		if (!(Mathf.Abs (transform.eulerAngles.z - finalAngle) <= 180))
@@ -30,10 +30,10 @@ public class Utils
 		return (LevelManager)GameObject.FindGameObjectWithTag ("Level-Manager").GetComponent (typeof(LevelManager));
 	}
 
-	public static float RandomBetweenWithMedian (object min, object max, object median)
+	public static float RandomBetweenWithMedian (float min, float max, float median)
 	{
 		// Each side of the median is picked with even odds.
-		return UnityEngine.Random.value >= 0.5f ? RandomBetween (Convert.ToSingle (median), Convert.ToSingle (max)) : RandomBetween (Convert.ToSingle (min), Convert.ToSingle (median));
+		return UnityEngine.Random.value >= 0.5f ? RandomBetween (median, max) : RandomBetween (min, median);
 	}
 
 	public static float RandomBetween (float min, float max)
@@ -54,20 +54,19 @@ public class Utils
 	/**
 	 *		Method: FormatTime
 	 *		Description: Creates a string representation from an amount of time that can be
-	 *		displayed in a fomatted way.
+	 *		displayed in a formatted way.
 	 */
-	public static string FormatTime (float time, object includeTenths)
+	public static string FormatTime (float time, bool includeTenths)
 	{
 		int hours = Mathf.FloorToInt (time / 3600);
 		int mins = Mathf.FloorToInt ((time - hours * 3600) / 60);
 		int secs = Mathf.FloorToInt (time - hours * 3600 - mins * 60);
 		int tenths = Mathf.FloorToInt ((time % 1) * 10);
-		var str = "." + tenths;
 		// Hours appear only when nonzero. For example, 65.5 with tenths gives "01:05.5".
 		var formattedTime = (hours == 0 ? string.Empty : hours + ":")
         + string.Format("{0:00}:{1:00}", mins, secs);
-		if (Convert.ToBoolean (includeTenths))
-			formattedTime += str; // Add tenths appended if enabled
+		if (includeTenths)
+			formattedTime += "." + tenths; // Appends tenths if enabled
         return formattedTime;
 	}
 }

@@ -232,6 +232,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float Epsilon = float.Epsilon;
+		public const float PI = (float)Math.PI;
 		public static int FloorToInt (float f) { return (int)Math.Floor(f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling(f); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt(f); }
