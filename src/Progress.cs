@@ -67,11 +67,11 @@ public class Progress {
 		PlayerPrefs.SetInt(GENERAL_PREFIX + prefix + key, newValue);
 	}
 
-	protected static float GetPrefixedFloat (object prefix, object key, object defaultValue) {
-		return PlayerPrefs.GetFloat(( GENERAL_PREFIX + prefix + key ), (float)defaultValue);
+	protected static float GetPrefixedFloat (string prefix, string key, float defaultValue) {
+		return PlayerPrefs.GetFloat(GENERAL_PREFIX + prefix + key, defaultValue);
 	}
 
-	protected static void SetPrefixedFloat (object prefix, object key, float newValue) {
-		PlayerPrefs.SetFloat(( GENERAL_PREFIX + prefix + key ), newValue);
+	protected static void SetPrefixedFloat (string prefix, string key, float newValue) {
+		PlayerPrefs.SetFloat(GENERAL_PREFIX + prefix + key, newValue);
 	}
 }
