@@ -10,9 +10,9 @@ public class eyeroll : MonoBehaviour {
 	public GameObject mouthClosed;
 	public GameObject mouthOpen;
 	public virtual void Start () {
-		if (((mouthOpen) != null))
+		if (mouthOpen != null)
 			mouthOpen.SetActive (false);
-		if (((mouthClosed) != null))
+		if (mouthClosed != null)
 			mouthClosed.SetActive (true);
 	}
 	public virtual void Update () {
@@ -21,7 +21,7 @@ public class eyeroll : MonoBehaviour {
 		var things = GameObject.FindGameObjectsWithTag (targetTag);
 		GameObject target = null;
 		foreach (var thing in things) {
-			if (((target) == null)) {
+			if (target == null) {
 				target = thing;
 			} else {
 				var targetDistance = Vector3.Distance (target.transform.position, transform.position);
@@ -30,7 +30,7 @@ public class eyeroll : MonoBehaviour {
 					target = thing;
 			}
 		}
-		if (((target) == null))
+		if (target == null)
 			return;
 		var relativeTarget = target.transform.position - transform.position;
 		// Vector2.Angle is unsigned, 0 to 180 from straight up. Flipping it when the target is to
@@ -39,18 +39,18 @@ public class eyeroll : MonoBehaviour {
 		var rotation = Vector2.Angle (relativeTarget, new Vector3 (0, 1));
 		if (relativeTarget.x > 0)
 		   rotation = 360 - rotation;
-		if (((eyeLeft) != null))
+		if (eyeLeft != null)
 			eyeLeft.transform.eulerAngles = new Vector3 (eyeLeft.transform.eulerAngles.x, eyeLeft.transform.eulerAngles.y, rotation);
-		if (((eyeRight) != null))
+		if (eyeRight != null)
 			eyeRight.transform.eulerAngles = new Vector3 (eyeRight.transform.eulerAngles.x, eyeRight.transform.eulerAngles.y, rotation);
 		var newTargetDistance = Vector3.Distance (target.transform.position, transform.position);
 		// Subtracts half of each creature's x scale so the gap is measured between edges rather
 		// than centres, treating both as circles of diameter localScale.x.
 		var newDirectDistance = newTargetDistance - transform.localScale.x / 2 - target.transform.localScale.x / 2;
 		var shouldOpenMouth = newDirectDistance < mouthOpenDistance;
-		if (((mouthOpen) != null))
+		if (mouthOpen != null)
 			mouthOpen.SetActive (shouldOpenMouth);
-		if (((mouthClosed) != null))
+		if (mouthClosed != null)
 			mouthClosed.SetActive (!shouldOpenMouth);
 	}
 }

@@ -28,7 +28,7 @@ public class lifecycle : MonoBehaviour {
 		}
 	}
 	public virtual IEnumerator HitBy (GameObject other) {
-		if (((puffObject) != null))
+		if (puffObject != null)
 			// Runs on the level manager, which outlives this creature, so the puff is removed.
 			Utils.GetLevelManager ().StartCoroutine (PlayPuff ());
 		if (bouncePowerup) {
@@ -54,7 +54,7 @@ public class lifecycle : MonoBehaviour {
 		return transform.localScale.x * transform.localScale.y;
 	}
 	public virtual void PlayBiteSound () {
-		if (!((biteSound) != null) || !Settings.GetBoolean ("sound"))
+		if (biteSound == null || !Settings.GetBoolean ("sound"))
 			return;
 		biteSound.Play ();
 	}
