@@ -10,14 +10,12 @@ public class InitSpeed : MonoBehaviour {
 
 	public virtual void Start () {
 		if (!on) return;
-		var tmpX = vx;
 		// Vector2 is a struct, so each changed copy must be assigned back to the body.
 		var velocity = GetComponent<Rigidbody2D>().velocity;
-		velocity.x = tmpX;
+		velocity.x = vx;
 		GetComponent<Rigidbody2D>().velocity = velocity;
-		var tmpY = vy;
 		velocity = GetComponent<Rigidbody2D>().velocity;
-		velocity.y = tmpY;
+		velocity.y = vy;
 		GetComponent<Rigidbody2D>().velocity = velocity;
 	}
 

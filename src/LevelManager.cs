@@ -50,7 +50,7 @@ public class LevelManager : MonoBehaviour {
 	public virtual int StageFromPoints(int points) {
 		// Stage is ceil(sqrt(points / stage2Points)), at least 1: with 100, up to 100 points is
 		// stage 1, 101 is stage 2, and 401 is stage 3.
-		return Mathf.Max(Mathf.CeilToInt(Mathf.Sqrt( (float)points / stage2Points)), 1);
+		return Mathf.Max(Mathf.CeilToInt(Mathf.Sqrt(points / stage2Points)), 1);
 	}
 
 	public virtual void SetStage (int newStage) {

@@ -29,7 +29,7 @@ public class spawn : MonoBehaviour {
 		velocity.x = (UnityEngine.Random.value - 0.5f) * maxSpeed * 2;
 		velocity.y = (UnityEngine.Random.value - 0.5f) * maxSpeed * 2;
 		instance.velocity = velocity;
-		((lifecycle)((Component)instance).GetComponent (typeof (lifecycle))).SetSize (Utils.RandomBetweenWithMedian (minSize, maxSize, medianSize));
+		((lifecycle)instance.GetComponent (typeof (lifecycle))).SetSize (Utils.RandomBetweenWithMedian (minSize, maxSize, medianSize));
 	}
 	public virtual int CountClones () {
 		return GameObject.FindGameObjectsWithTag (product.tag).Length;

@@ -25,8 +25,8 @@ public class stream : MonoBehaviour {
 			distance = Mathf.Max (distance, minDistance);
 			var direction = entity.transform.position - transform.position;
 			// Multiplying by mass gives every body the same acceleration, whatever its size.
-			var mass = ((Rigidbody2D)entity.GetComponent (typeof (Rigidbody2D))).GetComponent<Rigidbody2D> ().mass;
-			((Rigidbody2D)entity.GetComponent (typeof (Rigidbody2D))).GetComponent<Rigidbody2D> ().AddForce ((Vector2)(direction.normalized * strength * mass / (distance * distance)));
+			var mass = entity.GetComponent<Rigidbody2D> ().mass;
+			entity.GetComponent<Rigidbody2D> ().AddForce (direction.normalized * strength * mass / (distance * distance));
 		}
 	}
 }
